@@ -1,0 +1,18 @@
+namespace PriteNor.Core.Pipes
+{
+    public class OrFilter<T> : CompositeFilter<T>, IFilter<T>
+    {
+        override public bool DoFilter(T context)
+        {
+            // With no filters the result is true, although no filter matched.
+            var result = true;
+            foreach (var filter in Filters)
+            {
+                result = filter.DoFilter(context);
+                if (result)
+                    break;
+            }
+            return result;
+        }
+    }
+}

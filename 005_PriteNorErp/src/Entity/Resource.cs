@@ -1,0 +1,65 @@
+using System;
+
+namespace PriteNor.Erp.Entity
+{
+    [Serializable]
+    public class Resource
+    {
+        public Resource()
+        {
+        }
+        /// <summary>
+        /// Gets or sets the value of appId.
+        /// </summary>
+        /// <value>The value of appId.</value>
+        public int AppId { get; set; }
+
+        /// <summary>
+        /// Gets or sets the value of code.
+        /// </summary>
+        /// <value>The value of code.</value>
+        public string Code { get; set; }
+
+        /// <summary>
+        /// Gets or sets the value of created.
+        /// </summary>
+        /// <value>The value of created.</value>
+        public DateTime Created { get; set; }
+
+        /// <summary>
+        /// Gets or sets the value of description.
+        /// </summary>
+        /// <value>The value of description.</value>
+        public string Description { get; set; }
+
+        /// <summary>
+        /// Gets or sets the value of id.
+        /// </summary>
+        /// <value>The value of id.</value>
+        public int Id { get; set; }
+
+        /// <summary>
+        /// Gets or sets the value of modified.
+        /// </summary>
+        /// <value>The value of modified.</value>
+        public DateTime Modified { get; set; }
+
+        /// <summary>
+        /// Gets or sets the value of name.
+        /// </summary>
+        /// <value>The value of name.</value>
+        public string Name { get; set; }
+
+        /// <summary>
+        /// Gets or sets the value of sequence.
+        /// </summary>
+        /// <value>The value of sequence.</value>
+        public int Sequence { get; set; }
+
+        /// <summary>
+        /// Gets or sets the value of state.
+        /// </summary>
+        /// <value>The value of state.</value>
+        public int State { get; set; }
+    }
+}
