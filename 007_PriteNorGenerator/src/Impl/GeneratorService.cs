@@ -59,7 +59,7 @@ namespace PriteNor.Generator.Impl
                     // Path segments named "Solution" and "Table" are placeholders replaced by the
                     // solution name and the table alias; any other text containing those words is
                     // replaced too.
-                    string subDirectory = directory.Replace(string.Format(@"{0}\", this.TemplatePath), "").Replace("Solution", parameter["solution"].ToString()).Replace("Table", table.Alias);
+                    string subDirectory = directory.Replace(string.Format("{0}{1}", this.TemplatePath, Path.DirectorySeparatorChar), "").Replace("Solution", parameter["solution"].ToString()).Replace("Table", table.Alias);
                     string fileName = Path.GetFileName(file);
                     string path = Path.Combine(this.OutputPath, subDirectory);
                     Directory.CreateDirectory(path);
