@@ -1,0 +1,1 @@
+<%@ Application Inherits="PriteNor.Erp.Mvc.MvcApplication" Language="C#" %>
