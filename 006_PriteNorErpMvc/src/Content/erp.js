@@ -9,8 +9,8 @@ var erp = {
         request.send(body);
     },
     text: function (value) {
-        var date = /^\/Date\((-?\d+)\)\/$/.exec(value);
-        return value == null ? '' : date ? new Date(+date[1]).toISOString().slice(0, 10) : String(value);
+        var date = /^\/Date\((-?\d+)\)\/$/.exec(value), day = date && new Date(+date[1]);
+        return value == null ? '' : day ? [day.getFullYear(), ('0' + (day.getMonth() + 1)).slice(-2), ('0' + day.getDate()).slice(-2)].join('-') : String(value);
     },
     // The rows of a paged result, or the nodes of a tree with their depth.
     rows: function (data, depth, rows) {

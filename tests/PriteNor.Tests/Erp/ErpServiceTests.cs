@@ -92,7 +92,7 @@ namespace PriteNor.Tests.Erp
             this.depts.RemoveDept(top.id);
             Assert.DoesNotContain(this.depts.GetDepts(new Hashtable())[0].children, d => d.id == top.id);
             Assert.Null(this.depts.DeptDao.GetDept(mid.id));
-            Assert.DoesNotContain(this.depts.DeptDao.GetDepts(new Hashtable()), d => d.Name.StartsWith(this.unique));
+            Assert.Null(this.depts.DeptDao.GetDept(tree[0].children.Single(d => d.id == top.id).children[0].children[0].id));
         }
 
         [Fact]
@@ -107,7 +107,7 @@ namespace PriteNor.Tests.Erp
                 return this.menus.GetMenus(new Hashtable { { "AppId", appId } }).SelectMany(m => new[] { m }.Concat(m.children)).Single(m => m.Name == name).Id;
             };
             var kept = add(0, "kept", null);
-            add(kept, "held", "Erp.App.Index");
+            var held = add(kept, "held", "Erp.App.Index");
             add(kept, "notHeld", "Erp.User.Index");
             add(add(0, "noHeldChild", ""), "child", "Erp.User.Index");
             add(add(0, "notHeldParent", "Erp.User.Index"), "child2", "Erp.App.Index");
@@ -121,7 +121,7 @@ namespace PriteNor.Tests.Erp
             this.menus.RemoveMenu(kept);
             Assert.Null(this.menus.MenuDao.GetMenu(kept));
             Assert.Equal(new[] { "noHeldChild", "notHeldParent", "noChildren" }, this.menus.GetMenus(new Hashtable { { "AppId", appId } }).Select(m => m.Name));
-            Assert.DoesNotContain(this.menus.MenuDao.GetMenus(new Hashtable { { "AppId", appId } }).SelectMany(m => m.children), m => m.Name == "held");
+            Assert.Null(this.menus.MenuDao.GetMenu(held));
         }
 
         [Fact]
