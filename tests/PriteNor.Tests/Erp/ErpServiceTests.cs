@@ -86,13 +86,13 @@ namespace PriteNor.Tests.Erp
             this.depts.SaveDept(new Dept { ParentId = top.id, Name = this.unique + "mid" });
             var mid = this.depts.GetDepts(new Hashtable())[0].children.Single(d => d.id == top.id).children.Single();
             this.depts.SaveDept(new Dept { ParentId = mid.id, Name = this.unique + "low" });
-            var tree = this.depts.GetDepts(new Hashtable());
-            Assert.Equal(this.unique + "low", tree[0].children.Single(d => d.id == top.id).children[0].children[0].text);
+            var low = this.depts.GetDepts(new Hashtable())[0].children.Single(d => d.id == top.id).children[0].children[0];
+            Assert.Equal(this.unique + "low", low.text);
 
             this.depts.RemoveDept(top.id);
             Assert.DoesNotContain(this.depts.GetDepts(new Hashtable())[0].children, d => d.id == top.id);
             Assert.Null(this.depts.DeptDao.GetDept(mid.id));
-            Assert.Null(this.depts.DeptDao.GetDept(tree[0].children.Single(d => d.id == top.id).children[0].children[0].id));
+            Assert.Null(this.depts.DeptDao.GetDept(low.id));
         }
 
         [Fact]
