@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Configuration;
 using System.Linq;
@@ -15,7 +16,7 @@ namespace PriteNor.Core
         /// The cache is static per closed generic type, so ObjectFactory&lt;IFoo&gt; and
         /// ObjectFactory&lt;IBar&gt; keep separate caches keyed by name.
         /// </summary>
-        private static readonly IDictionary<string, T> objects = new Dictionary<string, T>();
+        private static readonly IDictionary<string, T> objects = new ConcurrentDictionary<string, T>();
         private static readonly object syncLock = new object();
 
         private ObjectFactory()
@@ -42,7 +43,7 @@ namespace PriteNor.Core
             // chosen constructor must take string parameters.
             var config = ConfigurationManager.AppSettings[name];
             // RemoveEmptyEntries drops empty segments, so "A||b" yields two parts, not three.
-            var part = config.Split(new[] { '|' }, StringSplitOptions.RemoveEmptyEntries);
+            var part = (config ?? string.Empty).Split(new[] { '|' }, StringSplitOptions.RemoveEmptyEntries);
 
             if (part.Length > 0)
             {
@@ -81,8 +82,8 @@ namespace PriteNor.Core
             // A null or blank name returns default(T) and caches nothing.
             if (!String.IsNullOrWhiteSpace(name))
             {
-                // This read is outside the lock and runs against a plain Dictionary that other
-                // threads may be writing to.
+                // This read is outside the lock; the concurrent dictionary keeps it safe while other
+                // threads add to it.
                 if (objects.ContainsKey(name))
                 {
                     // get from the cached

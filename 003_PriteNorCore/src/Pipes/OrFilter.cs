@@ -4,8 +4,8 @@ namespace PriteNor.Core.Pipes
     {
         override public bool DoFilter(T context)
         {
-            // With no filters the result is true, although no filter matched.
-            var result = true;
+            // With no filters the result is false, as no filter matched.
+            var result = false;
             foreach (var filter in Filters)
             {
                 result = filter.DoFilter(context);

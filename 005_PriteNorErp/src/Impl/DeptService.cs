@@ -27,6 +27,7 @@ namespace PriteNor.Erp.Impl
             catch (Exception)
             {
                 this.DeptDao.Writer.RollBackTransaction();
+                throw;
             }
         }
 

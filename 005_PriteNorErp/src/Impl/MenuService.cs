@@ -58,6 +58,7 @@ namespace PriteNor.Erp.Impl
             catch (Exception)
             {
                 this.MenuDao.Writer.RollBackTransaction();
+                throw;
             }
         }
 

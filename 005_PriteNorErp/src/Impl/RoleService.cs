@@ -41,6 +41,7 @@ namespace PriteNor.Erp.Impl
             catch (Exception)
             {
                 this.RoleDao.Writer.RollBackTransaction();
+                throw;
             }
         }
 
@@ -75,6 +76,7 @@ namespace PriteNor.Erp.Impl
             catch (Exception)
             {
                 this.RoleDao.Writer.RollBackTransaction();
+                throw;
             }
         }
 
@@ -101,6 +103,7 @@ namespace PriteNor.Erp.Impl
             catch (Exception)
             {
                 this.RoleDao.Writer.RollBackTransaction();
+                throw;
             }
         }
         #endregion

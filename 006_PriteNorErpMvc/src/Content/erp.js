@@ -5,6 +5,8 @@ var erp = {
         var request = new XMLHttpRequest();
         request.open(method, url);
         request.setRequestHeader('Content-Type', 'application/x-www-form-urlencoded');
+        // A POST carries the page's anti-forgery token, which the Edit and Delete actions check.
+        if (method === 'POST') body = (body ? body + '&' : '') + '__RequestVerificationToken=' + encodeURIComponent(document.getElementsByName('__RequestVerificationToken')[0].value);
         request.onload = function () { done(request.responseText); };
         request.send(body);
     },

@@ -14,6 +14,7 @@ namespace PriteNor.Erp.Mvc.Controllers
         public IAppService AppService { get; set; }
         #endregion
 
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult Delete(int id)
         {
 
@@ -22,6 +23,7 @@ namespace PriteNor.Erp.Mvc.Controllers
             return Content("true");
         }
 
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult Edit(App app)
         {
             AppService.SaveApp(app);

@@ -12,6 +12,7 @@ namespace PriteNor.Erp.Mvc.Controllers
         public IDeptService DeptService { get; set; }
         #endregion
 
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult Delete(int id)
         {
 
@@ -20,6 +21,7 @@ namespace PriteNor.Erp.Mvc.Controllers
             return Content("true");
         }
 
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult Edit(Dept dept)
         {
             DeptService.SaveDept(dept);

@@ -16,6 +16,7 @@ namespace PriteNor.Erp.Mvc.Controllers
         public IMenuService MenuService { get; set; }
         #endregion
 
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult Delete(int id)
         {
 
@@ -24,6 +25,7 @@ namespace PriteNor.Erp.Mvc.Controllers
             return Content("true");
         }
 
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult Edit(Menu menu)
         {
             MenuService.SaveMenu(menu);

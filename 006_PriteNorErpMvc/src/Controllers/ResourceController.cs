@@ -15,6 +15,7 @@ namespace PriteNor.Erp.Mvc.Controllers
         public IResourceService ResourceService { get; set; }
         #endregion
 
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult Delete(int id)
         {
 
@@ -23,6 +24,7 @@ namespace PriteNor.Erp.Mvc.Controllers
             return Content("true");
         }
 
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult Edit(Resource resource)
         {
             ResourceService.SaveResource(resource);

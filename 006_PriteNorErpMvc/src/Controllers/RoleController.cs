@@ -17,6 +17,7 @@ namespace PriteNor.Erp.Mvc.Controllers
         public IUserService UserService { get; set; }
         #endregion
 
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult Delete(int id)
         {
 
@@ -25,6 +26,7 @@ namespace PriteNor.Erp.Mvc.Controllers
             return Content("true");
         }
 
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult Edit(Role role)
         {
             RoleService.SaveRole(role);
@@ -32,6 +34,7 @@ namespace PriteNor.Erp.Mvc.Controllers
             return Content("true");
         }
 
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult EditResource(int id, IList<int> resourceIds)
         {
             RoleService.SaveRoleResources(id, resourceIds);
@@ -39,6 +42,7 @@ namespace PriteNor.Erp.Mvc.Controllers
             return Content("true");
         }
 
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult EditUser(int id, IList<string> userNames)
         {
             RoleService.SaveRoleUsers(id, userNames);

@@ -13,6 +13,7 @@ namespace PriteNor.Erp.Mvc.Controllers
         public IUserService UserService { get; set; }
         #endregion
 
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult Delete(int id)
         {
 
@@ -21,6 +22,7 @@ namespace PriteNor.Erp.Mvc.Controllers
             return Content("true");
         }
 
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult Edit(User user)
         {
             UserService.SaveUser(user);

@@ -127,21 +127,24 @@ namespace PriteNor.Generator.Impl
         }
 
         /// <summary>
-        /// Restricting on the third slot filters by the foreign key table, so these are this
-        /// table's referencing columns.
+        /// Restricting on the fourth and sixth slots filters by the foreign key table, so these are
+        /// this table's referencing columns.
         /// </summary>
         private IList<string> GetForeignKeys(string connectionString, string catalogName, string tableName)
         {
             IList<string> keys = new List<string>();
             DataTable schema = this.SchemaDao.GetSchema(connectionString, OleDbSchemaGuid.Foreign_Keys, new object[]
 			{
+				null,
+				null,
+				null,
 				catalogName,
 				null,
 				tableName
 			});
             foreach (DataRow row in schema.Rows)
             {
-                keys.Add(row.Field<string>("Column_Name"));
+                keys.Add(row.Field<string>("FK_Column_Name"));
             }
             return keys;
         }
@@ -183,8 +186,8 @@ namespace PriteNor.Generator.Impl
                 {
                     table.Description = this.DescriptionDicts[table.Alias];
                 }
-                // Field<DateTime> throws if the provider leaves this value empty.
-                table.Created = row.Field<DateTime>("Date_Created");
+                // Left at its default when the provider gives no creation date.
+                table.Created = row.Field<DateTime?>("Date_Created").GetValueOrDefault();
                 table.Modified = row.Field<DateTime?>("Date_Modified");
                 tables.Add(table);
             }

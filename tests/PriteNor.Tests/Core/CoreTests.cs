@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Messaging;
 using PriteNor.Core;
 using PriteNor.Core.Collections.Generic;
 using PriteNor.Core.Pipes;
@@ -71,6 +72,20 @@ namespace PriteNor.Tests.Core
         }
 
         [Fact]
+        public void MsmqQueueMovesToAPrefixSetLater()
+        {
+            var name = "tests-prefix-" + Guid.NewGuid().ToString("N");
+            MessageQueue.Create(@".\private$\other\" + name).Dispose();
+            using (var local = new MsmqQueue<string>(name))
+            using (var moved = new MsmqQueue<string>(name) { Prefix = @".\private$\other" })
+            {
+                moved.Enqueue("a");
+                Assert.Equal(0, local.Count);
+                Assert.Equal(1, moved.Count);
+            }
+        }
+
+        [Fact]
         public void ObjectFactoryCreatesFromAppSettingsAndCaches()
         {
             var queue = ObjectFactory<IQueue<string>>.GetObject("MemoryQueue");
@@ -113,10 +128,10 @@ namespace PriteNor.Tests.Core
         }
 
         [Fact]
-        public void FiltersWithNoFiltersPass()
+        public void AndPassesAndOrFailsWithNoFilters()
         {
             Assert.True(new StringPipe { Filter = new AndFilter<string>() }.Execute("x"));
-            Assert.True(new StringPipe { Filter = new OrFilter<string>() }.Execute("x"));
+            Assert.False(new StringPipe { Filter = new OrFilter<string>() }.Execute("x"));
         }
 
         [Fact]

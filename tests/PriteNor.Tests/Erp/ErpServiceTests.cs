@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Data.Common;
 using System.Linq;
 using PriteNor.Erp.Dao;
 using PriteNor.Erp.Entity;
@@ -150,6 +151,8 @@ namespace PriteNor.Tests.Erp
             var codes = this.resources.GetResources(All()).Where(r => r.Code == "Erp.User.List").Select(r => r.Id).ToList();
             this.roles.SaveRoleResources(role.Id, codes);
             this.roles.SaveRoleUsers(role.Id, new[] { "c" });
+            Assert.ThrowsAny<DbException>(() => this.roles.SaveRoleResources(role.Id, new[] { codes[0], codes[0] }));
+            Assert.ThrowsAny<DbException>(() => this.roles.SaveRoleUsers(role.Id, new[] { new string('u', 101) }));
             Assert.Equal(codes, this.roles.GetRoleResources(role.Id).Select(r => r.ResourceId));
             Assert.Equal(new[] { "c" }, this.roles.GetRoleUsers(role.Id).Select(u => u.UserName));
 

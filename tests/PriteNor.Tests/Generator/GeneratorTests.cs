@@ -30,7 +30,8 @@ namespace PriteNor.Tests.Generator
                 connection.Open();
                 new MySqlCommand(@"DROP DATABASE IF EXISTS erp_gentest; CREATE DATABASE erp_gentest; USE erp_gentest;
                     CREATE TABLE parent (id INT PRIMARY KEY, name VARCHAR(20) NOT NULL COMMENT 'Parent name') COMMENT 'Parents';
-                    CREATE TABLE child (id INT PRIMARY KEY, parentId INT NULL, note TEXT, FOREIGN KEY (parentId) REFERENCES parent(id));", connection).ExecuteNonQuery();
+                    CREATE TABLE child (id INT PRIMARY KEY, parentId INT NULL, note TEXT, FOREIGN KEY (parentId) REFERENCES parent(id));
+                    CREATE TABLE stock (id INT NOT NULL) ENGINE=CSV;", connection).ExecuteNonQuery();
             }
             var service = new SchemaService
             {
@@ -40,9 +41,10 @@ namespace PriteNor.Tests.Generator
             };
             Assert.Contains(service.GetCatalogs(ConnectionString), c => c.Name == "erp_gentest");
             var catalog = service.GetCascadeCatalogs(ConnectionString).Single(c => c.Name == "erp_gentest");
-            Assert.Equal(new[] { "child", "parent" }, catalog.Tables.Select(t => t.Name));
-            Assert.Equal(new[] { "Children", "Parents" }, catalog.Tables.Select(t => t.Description));
+            Assert.Equal(new[] { "child", "parent", "stock" }, catalog.Tables.Select(t => t.Name));
+            Assert.Equal(new[] { "Children", "Parents", null }, catalog.Tables.Select(t => t.Description));
             Assert.True(catalog.Tables[0].Created > DateTime.MinValue);
+            Assert.Equal(DateTime.MinValue, catalog.Tables[2].Created);
 
             var parent = catalog.Tables[1].Columns;
             Assert.Equal(new[] { "id", "name" }, parent.Select(c => c.Name));

@@ -11,6 +11,7 @@ namespace PriteNor.Core.Collections.Generic
     public class MsmqQueue<T> : IQueue<T>, IDisposable
     {
         private MessageQueue queue;
+        private readonly string name;
 
         private string prefix = @".\private$";
         /// <summary>
@@ -19,7 +20,13 @@ namespace PriteNor.Core.Collections.Generic
         public string Prefix
         {
             get { return prefix; }
-            set { prefix = value; }
+            set
+            {
+                prefix = value;
+                // A prefix set after construction moves the queue to that path.
+                queue.Dispose();
+                queue = new MessageQueue(string.Format(@"{0}\{1}", value, name));
+            }
         }
 
         /// <summary>
@@ -28,9 +35,9 @@ namespace PriteNor.Core.Collections.Generic
         /// <param name="name">The MSMQ name</param>
         public MsmqQueue(string name)
         {
-            // Prefix is read in the constructor, before any setter can run, so the default local
-            // private prefix is always the one used here. Example: name "orders" gives
-            // ".\private$\orders".
+            // The default local private prefix is used here; setting Prefix later moves the queue.
+            // Example: name "orders" gives ".\private$\orders".
+            this.name = name;
             string path = string.Format(@"{0}\{1}", Prefix, name);
             // Exists then Create is not atomic; another process creating the queue between the two
             // calls makes Create throw.
