@@ -1,5 +1,4 @@
 using System.Collections.Specialized;
-using System.Security.Principal;
 using System.Web;
 using System.Web.Mvc;
 using System.Web.Routing;
@@ -26,14 +25,11 @@ namespace PriteNor.Tests.Mvc
         {
             public Request Sent;
             public override HttpRequestBase Request { get { return this.Sent; } }
-            public override IPrincipal User { get; set; }
         }
 
         private static ControllerContext Send(string method)
         {
-            var http = new Context { Sent = new Request { Method = method }, User = new GenericPrincipal(new GenericIdentity("admin"), new string[0]) };
-            var controller = new UserController();
-            return controller.ControllerContext = new ControllerContext(http, new RouteData(), controller);
+            return new ControllerContext(new Context { Sent = new Request { Method = method } }, new RouteData(), new UserController());
         }
 
         [Fact]
