@@ -53,13 +53,13 @@ namespace PriteNor.Erp.Mvc.Controllers
 
         public ActionResult Index()
         {
-            PagingParameters rpmt = new PagingParameters();
+            PagingParameters parameters = new PagingParameters();
 
-            rpmt.rows = int.MaxValue.ToString();
-            rpmt.sort="Sequence";
+            parameters.rows = int.MaxValue.ToString();
+            parameters.sort="Sequence";
 
-            ViewBag.Apps = AppService.GetApps(rpmt);
-            ViewBag.Users = UserService.GetUsers(rpmt);
+            ViewBag.Apps = AppService.GetApps(parameters);
+            ViewBag.Users = UserService.GetUsers(parameters);
 
             return View();
         }
