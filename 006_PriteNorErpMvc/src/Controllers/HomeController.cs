@@ -44,7 +44,7 @@ namespace PriteNor.Erp.Mvc.Controllers
         [HttpPost]
         public ActionResult Login(string name, string password, bool? rememberMe, string returnUrl)
         {
-            var result = View() as ActionResult;
+            ActionResult result = View();
 
             if (UserService.Login(name, password))
             {
