@@ -10,7 +10,8 @@ using PriteNor.Core.Utilities;
 namespace PriteNor.Examples
 {
     /// <summary>
-    /// Runs PriteNor.Core's jobs on the words given: CoreExample QUEUE-NAME WORD...
+    /// Runs PriteNor.Core's queues, string case, serializers, filters and object factory on the words
+    /// given: CoreExample QUEUE-NAME WORD...
     /// </summary>
     public class Program
     {
