@@ -55,17 +55,29 @@ namespace Spring.Web.Mvc
     public class SpringControllerFactory : DefaultControllerFactory
     {
         private readonly IList<XmlElement> definitions;
+        private readonly IDictionary<Type, XmlElement> definitionsByType = new Dictionary<Type, XmlElement>();
         private readonly IDictionary<string, object> singletons = new Dictionary<string, object>();
 
         public SpringControllerFactory(XmlNode objects)
         {
             this.definitions = objects.ChildNodes.OfType<XmlElement>().Where(e => e.LocalName == "object").ToList();
+            foreach (var definition in this.definitions)
+            {
+                // Types are resolved once here, not on every request; the first definition of a type wins.
+                var type = Type.GetType(definition.GetAttribute("type"));
+                if (type != null && !this.definitionsByType.ContainsKey(type))
+                {
+                    this.definitionsByType[type] = definition;
+                }
+            }
         }
 
         protected override IController GetControllerInstance(RequestContext requestContext, Type controllerType)
         {
-            var definition = this.definitions.FirstOrDefault(e => controllerType != null && Type.GetType(e.GetAttribute("type")) == controllerType);
-            return definition == null ? base.GetControllerInstance(requestContext, controllerType) : (IController)this.Create(definition);
+            XmlElement definition;
+            return controllerType != null && this.definitionsByType.TryGetValue(controllerType, out definition)
+                ? (IController)this.Create(definition)
+                : base.GetControllerInstance(requestContext, controllerType);
         }
 
         private object Create(XmlElement definition)
